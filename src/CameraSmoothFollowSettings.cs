@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Serializable so these fields are stored and edited inside the owning component's Inspector.
+/// </summary>
+[Serializable]
+public class CameraSmoothFollowSettings
+{
+    public float distance = 10.0f;
+    public float height = 5.0f;
+    public float viewHeightRatio = 0.5f;
+
+    [Space(5)]
+    public float heightDamping = 2.0f;
+    public float rotationDamping = 3.0f;
+
+    [Space(5)]
+    public bool followVelocity = true;
+    public float velocityDamping = 5.0f;
+}

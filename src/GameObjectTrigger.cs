@@ -1,0 +1,11 @@
+using UnityEngine;
+ 
+public class GameObjectTrigger : MonoBehaviour
+{
+    public delegate void OnTriggerEnterDelegate(GameObject GameObject);
+    public OnTriggerEnterDelegate     onTriggerEnterDelegate;
+     
+    void    OnTriggerEnter(Collider other) 
+    {
+    }
+}

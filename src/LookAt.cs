@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class LookAt : MonoBehaviour
+{
+    public Transform target;
+    public bool      lockX;
+    public bool      lockY;
+    public bool    lockZ;
+
+    void    Update ()
+    {
+        if (target != null)
+            transform.LookAt(target);
+
+        if (lockX == true || lockY == true || lockZ == true)
+        {
+            Quaternion _rotation = transform.rotation;
+
+            if (lockX == true)
+                _rotation.x = 0.0f;
+
+            if (lockY == true)
+                _rotation.y = 0.0f;
+
+            if (lockZ == true)
+                _rotation.z = 0.0f;
+
+            transform.rotation = _rotation;
+        }
+    }
+}

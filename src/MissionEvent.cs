@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class MissionEvent 
+{
+
+	public GameObject[] listOfObjectsToActivate;
+	public GameObject[] listOfObjectsToDeactivate;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MissionSelectionBoardController : MonoBehaviour {
+
+	public void OnButtonSelectMissionClicked(int missionIndex){
+		
+		UserProfile.GetInstance ().lastMissionIndex = missionIndex;
+		LoadScene.OpenScene ("GamePlay");
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RemoveParent : MonoBehaviour {
+
+	void OnEnable () {
+        transform.parent = null;
+	}
+}

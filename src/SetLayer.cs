@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SetLayer : MonoBehaviour
+{
+
+    public string layerName;
+    private void OnEnable()
+    {
+        gameObject.layer = LayerMask.NameToLayer(layerName);
+    }
+}

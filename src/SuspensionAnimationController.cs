@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SuspensionAnimationController : MonoBehaviour {
+    public Animation animationSuspension;
+    public AnimationState animationState;
+
+    public Transform pivot;
+    public Vector3 pivotStartPosition;
+    public Vector3 pivotEndPosition;
+    public float animationTime;
+    public float suspensionTravel;
+
+    void FixedUpdate() {
+        float div = this.pivotStartPosition.z - this.pivot.localPosition.z;
+        this.animationTime = Mathf.Clamp(div / suspensionTravel, 0, 1);
+
+        this.animationSuspension["ArmatureAction"].normalizedTime = animationTime;
+    }
+}
