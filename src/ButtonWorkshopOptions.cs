@@ -46,7 +46,7 @@ public class ButtonWorkshopOptions : MonoBehaviour
             Decal.BuildDecal(currentTruckPaint.listOfDecals[0]);
             Decal.BuildDecal(currentTruckPaint.listOfDecals[1]);
         }
-        PanelSaveCustomPaint.UpdateShowPurchasePopUp(index, DecalPosition.left);
+        PanelSaveCustomPaint.UpdateShowPurchasePopUp(index, DecalPosition.door);
     }
 
     public void OnButtonWorkshopDecalHoodClicked(int index)

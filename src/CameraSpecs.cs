@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class CameraInfo {
-    public CameraType cameraType;
+    public VehicleCameraType cameraType;
     public Transform target;
     public float fieldOfView = 40.0f;
     public float fieldOfViewTrailer = 60.0f;

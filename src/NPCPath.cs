@@ -6,7 +6,7 @@ public class NPCPath : MonoBehaviour
 
     public bool loopPath;
     
-    public WayPoint[] listOfWaypoints;
+    public Waypoint[] listOfWaypoints;
 
     public bool     showPath;
     public Color    color = Color.blue;
@@ -14,15 +14,15 @@ public class NPCPath : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        listOfWaypoints = new WayPoint[this.transform.childCount];
+        listOfWaypoints = new Waypoint[this.transform.childCount];
 
-        WayPoint _waypoint = this.transform.FindChild(pathName + "-w-1").GetComponent<WayPoint>();
+        Waypoint _waypoint = this.transform.FindChild(pathName + "-w-1").GetComponent<Waypoint>();
 
         listOfWaypoints[0] = _waypoint;
 
         for (int _index = 1; _index < listOfWaypoints.Length; _index++)
         {
-            listOfWaypoints[_index] = listOfWaypoints[_index - 1].nextWayPoint;
+            listOfWaypoints[_index] = listOfWaypoints[_index - 1].next;
             listOfWaypoints[_index].index = _index;
         }
     }
@@ -33,7 +33,7 @@ public class NPCPath : MonoBehaviour
         {
             foreach (Transform _transform in this.transform)
             {
-                Debug.DrawLine(_transform.position, _transform.GetComponent<WayPoint>().nextWayPoint.transform.position,color);
+                Debug.DrawLine(_transform.position, _transform.GetComponent<Waypoint>().next.transform.position,color);
             }
         }
     }

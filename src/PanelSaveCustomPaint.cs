@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.IO;
-using UnityStandardAssets.ImageEffects;
 using UnityStandardAssets.CrossPlatformInput;
 
 
@@ -104,7 +103,7 @@ public class PanelSaveCustomPaint : MonoBehaviour
                  LocalizationManager.GetText("NO"), (data) =>
                      {
                         InAppManager.StartPurchase(UnityInAppController.ProductList.unlockworkshopdecals.ToString());
-                     }, null);
+                     }, null, null);
 
                 return;
             }

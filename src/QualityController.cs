@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.ImageEffects;
 using UnityEngine.UI;
 
 public class QualityController : MonoBehaviour

@@ -8,6 +8,7 @@ public class Waypoint : MonoBehaviour {
 	public Waypoint next;
 	public Waypoint left;
 	public Waypoint right;
+	public int index;
 	public GameObject busStop;
 	public BusStop busStopComponent;
 	public Transform arrowNext;

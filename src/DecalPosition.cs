@@ -1,0 +1,5 @@
+public enum DecalPosition {
+	door,
+	hood,
+	bumper
+}

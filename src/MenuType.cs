@@ -1,0 +1,5 @@
+public enum MenuType {
+	workshop,
+	customPaint,
+	decal
+}
