@@ -245,6 +245,7 @@ public class GameController : MonoBehaviour {
 
 	private void GiveOverSpeedTicket()
     {
+		ShowOverSpeedFineAlert ();
 	}
 
 	public void ShowOverSpeedFineAlert()
@@ -287,6 +288,7 @@ public class GameController : MonoBehaviour {
 		}
 
 		RouteCalculator.DrawPath (route);
+		UpdateTraveledDistance ();
 	}
 
 	public void OnButtonWorkshopClicked(){

@@ -7,5 +7,7 @@ public class GameObjectTrigger : MonoBehaviour
      
     void    OnTriggerEnter(Collider other) 
     {
+        if (onTriggerEnterDelegate != null)
+            onTriggerEnterDelegate(other.gameObject);
     }
 }

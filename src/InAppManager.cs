@@ -45,7 +45,7 @@ public class InAppManager : MonoBehaviour
 	public static string GetProdutcPrice(string productId)
 	{
         productId = GetProductBundleId(productId).ToLower();
-		return string.Empty;
+		return Instance.unityInAppController.GetLocalizedPrice(productId);
 	}
 	
 	public static void StartPurchase(string productId)
@@ -89,7 +89,7 @@ public class InAppManager : MonoBehaviour
         {
             if (item.definition.id != GetProductBundleId(UnityInAppController.ProductList.allin.ToString()))
             {
-                if (!OwnProduct(item.definition.id))
+                if (!OwnProduct(item.definition.id.Substring(PlatformConfig.bundleID.Length + 1)))
                     return false;
             }
         }
@@ -136,7 +136,7 @@ public class InAppManager : MonoBehaviour
         else if (bundleId == GetProductBundleId(UnityInAppController.ProductList.removeads.ToString()))
         {
             SetProductAsOwned(bundleId);
-            AdController.HideBanner();
+            AdController.OnBuyNoAds();
         }
         else
         {

@@ -5,6 +5,6 @@ public class MissionSelectionBoardController : MonoBehaviour {
 	public void OnButtonSelectMissionClicked(int missionIndex){
 		
 		UserProfile.GetInstance ().lastMissionIndex = missionIndex;
-		LoadScene.OpenScene ("GamePlay");
+		LoadScene.OpenScene (Constants.SCENE_GAME_PLAY);
 	}
 }
