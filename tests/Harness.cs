@@ -43,3 +43,22 @@ public static class Fresh
         return value;
     }
 }
+
+public static class Play
+{
+    /// <summary>The first scene for one frame (its managers wake and the store initialises), then the scene asked for.</summary>
+    public static void Scene(string name)
+    {
+        Fresh.Start();
+        EngineHost.LoadScene("Splash");
+        EngineHost.RunFrames(1);
+        if (name == "Splash") return;
+        EngineHost.LoadScene(name);
+        EngineHost.RunFrames(1);
+    }
+
+    public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+    /// <summary>Test-only: what the store calls once a product is paid.</summary>
+    public static void Pay(string product) { InAppManager.Finished(InAppManager.GetProductBundleId(product)); }
+}
