@@ -141,7 +141,14 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static bool Button(Rect position, string text) { return false; }
+        /// <summary>Set by the host: the text of the button the player presses at the next OnGUI; none by default.</summary>
+        public static string pressedButton;
+        public static bool Button(Rect position, string text)
+        {
+            if (pressedButton != text) return false;
+            pressedButton = null;
+            return true;
+        }
     }
 }
 

@@ -60,6 +60,7 @@ namespace UnityEngine
             Time.Reset();
             AudioListener.pause = false;
             AudioListener.volume = 1;
+            GUI.pressedButton = null;
         }
 
         /// <summary>Loads a scene at once, as the engine does for the first scene.</summary>
@@ -106,6 +107,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines();
             ForEachBehaviour("LateUpdate");
+            ForEachBehaviour("OnGUI");
             RunLoads();
             RunDestroys(false);
             if (pendingScene != null) LoadScene(pendingScene);
