@@ -3,57 +3,36 @@
 using System;
 using UnityEngine;
 
-public class GoogleAds : MonoBehaviour
+public class AdNetworkStandIn : MonoBehaviour
 {
     public Action onBannerLoaded;
     public Action onBannerFailed;
+
+    public bool bannerVisible;
+    public int interstitialsShown;
+
+    public void ShowBanner()
+    {
+        bannerVisible = true;
+        if (onBannerLoaded != null)
+            onBannerLoaded();
+    }
+
+    public void HideBanner()
+    {
+        bannerVisible = false;
+    }
+
+    public void ShowInterstitial()
+    {
+        Debug.Log(GetType().Name + ": ShowInterstitial");
+        interstitialsShown++;
+    }
+}
+
+public class GoogleAds : AdNetworkStandIn
+{
     public Action onInterstitialFailed;
-
-    public bool bannerVisible;
-    public int interstitialsShown;
-
-    public void ShowBanner()
-    {
-        bannerVisible = true;
-        if (onBannerLoaded != null)
-            onBannerLoaded();
-    }
-
-    public void HideBanner()
-    {
-        bannerVisible = false;
-    }
-
-    public void ShowInterstitial()
-    {
-        Debug.Log("GoogleAds: ShowInterstitial");
-        interstitialsShown++;
-    }
 }
 
-public class RevMobAds : MonoBehaviour
-{
-    public Action onBannerLoaded;
-    public Action onBannerFailed;
-
-    public bool bannerVisible;
-    public int interstitialsShown;
-
-    public void ShowBanner()
-    {
-        bannerVisible = true;
-        if (onBannerLoaded != null)
-            onBannerLoaded();
-    }
-
-    public void HideBanner()
-    {
-        bannerVisible = false;
-    }
-
-    public void ShowInterstitial()
-    {
-        Debug.Log("RevMobAds: ShowInterstitial");
-        interstitialsShown++;
-    }
-}
+public class RevMobAds : AdNetworkStandIn { }
