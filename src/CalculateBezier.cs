@@ -32,8 +32,8 @@ public class CalculateBezier : MonoBehaviour {
 	void Update () {
 		
 	
-		if (c <= 100.0f) {
-			c = c + 0.01f;
+		if (c < 1.0f) {
+			c = Mathf.Min(c + 0.01f, 1.0f);
 			q1 = CalculateBezierPoint (c, start.position, handle1.position, handle2.position, end.position);
 			Debug.DrawLine (q0, q1, Color.cyan, 1000);
 			q0 = q1;

@@ -220,14 +220,14 @@ namespace UnityEngine
         Vector3 localScaleField = Vector3.one;
 
         public Vector3 localPosition { get { return localPositionField; } set { localPositionField = value; } }
-        public Quaternion localRotation { get { return localRotationField; } set { localRotationField = value; } }
+        public Quaternion localRotation { get { return localRotationField; } set { localRotationField = Normalized(value); } }
         public Vector3 localScale { get { return localScaleField; } set { localScaleField = value; } }
         public Vector3 localEulerAngles { get { return localRotationField.eulerAngles; } set { localRotationField = Quaternion.Euler(value); } }
 
         public Quaternion rotation
         {
             get { return parentField == null ? localRotationField : parentField.rotation * localRotationField; }
-            set { localRotationField = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
+            set { localRotationField = Normalized(parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value); }
         }
         public Vector3 position
         {
@@ -235,6 +235,12 @@ namespace UnityEngine
             set { localPositionField = parentField == null ? value : parentField.InverseTransformPoint(value); }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        /// <summary>Unity keeps a transform's rotation a unit quaternion, whatever the scripts assign.</summary>
+        static Quaternion Normalized(Quaternion q)
+        {
+            float n = Mathf.Sqrt(Quaternion.Dot(q, q));
+            return n > 0 ? new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n) : Quaternion.identity;
+        }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
