@@ -493,10 +493,6 @@ namespace UnityEngine
             if (!r.handle.done) routines.Add(r);
             return r.handle;
         }
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Routine r in routines.ToArray()) if (r.owner == owner) { r.handle.done = true; routines.Remove(r); }
-        }
         static void RunCoroutines()
         {
             foreach (Routine r in routines.ToArray())

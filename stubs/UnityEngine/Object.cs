@@ -207,8 +207,6 @@ namespace UnityEngine
         public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -258,7 +256,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(localRotationField) * (inParent - localPositionField);
             return new Vector3(v.x / localScaleField.x, v.y / localScaleField.y, v.z / localScaleField.z);
         }
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         public Transform parent { get { return parentField; } set { SetParent(value, true); } }
         public void SetParent(Transform newParent) { SetParent(newParent, true); }

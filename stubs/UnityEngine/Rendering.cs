@@ -141,7 +141,6 @@ namespace UnityEngine
     public class AudioClip : Object { }
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool isPlaying { get; private set; }
         public int playCount;
         public void Play() { isPlaying = true; playCount++; }
@@ -174,7 +173,6 @@ namespace UnityEngine
     {
         public Vector3 centerOfMass;
         public Vector3 velocity;
-        public float mass = 1;
     }
 
     public class WheelCollider : Collider
