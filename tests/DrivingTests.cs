@@ -4,16 +4,6 @@ using Xunit;
 
 public class DrivingTests
 {
-    static GameController Game(VehicleType truck, int controlType = 0)
-    {
-        Play.Scene("Splash");
-        PlayerPrefs.SetInt(Constants.KEY_CONTROL_TYPE, controlType);
-        UserProfile.GetInstance().lastSelectedVehicle = truck;
-        EngineHost.LoadScene("GameScene");
-        EngineHost.RunFrames(1);
-        return GameController.Instance;
-    }
-
     static MissionController Missions() { return GameController.Instance.missionController; }
     static GameObject Grip(int mission) { return Missions().missionPack.listOfMissions[mission].onMissionStart.listOfObjectsToActivate[0]; }
     static GameObject Delivery(int mission) { return Missions().missionPack.listOfMissions[mission].onFirstCheckPoint.listOfObjectsToActivate[0]; }
@@ -29,7 +19,7 @@ public class DrivingTests
     [Fact]
     public void J10_GameStartPlacesTheTruckAndAlertsTheFirstOpenJob()
     {
-        GameController game = Game(VehicleType.atego, Constants.CONTROL_TYPE_STEERING_WHEEL);
+        GameController game = Play.Game(VehicleType.atego, Constants.CONTROL_TYPE_STEERING_WHEEL);
         Assert.True(game.steeringWheel.activeSelf);
         Assert.True(RCC_Settings.Instance.useSteeringWheelForSteering);
         Assert.False(RCC_Settings.Instance.useAccelerometerForSteering);
@@ -55,7 +45,7 @@ public class DrivingTests
     [Fact]
     public void GameStart_TiltControlAndNoWorkshopForAccelo()
     {
-        GameController game = Game(VehicleType.cadillac);
+        GameController game = Play.Game(VehicleType.cadillac);
         Assert.False(game.steeringWheel.activeSelf);
         Assert.True(RCC_Settings.Instance.useAccelerometerForSteering);
         Assert.Equal("Accelo", GameController.GetVehicle().name);
@@ -65,7 +55,7 @@ public class DrivingTests
     [Fact]
     public void J11_JobListPausesAndShowsEachMission()
     {
-        GameController game = Game(VehicleType.accelo);
+        GameController game = Play.Game(VehicleType.accelo);
         EngineHost.RunSeconds(2.5f);
         Grip(0).SetActive(true);
         EngineHost.RunFrames(1);
@@ -103,7 +93,7 @@ public class DrivingTests
     [Fact]
     public void J12_GetJobStartsTheMissionAndRoutesToItsCheckpoint()
     {
-        GameController game = Game(VehicleType.accelo);
+        GameController game = Play.Game(VehicleType.accelo);
         EngineHost.RunSeconds(2.5f);
         game.OnButtonGoToJobListClicked();
         game.OnButtonGetTheJobClicked();
@@ -123,7 +113,7 @@ public class DrivingTests
     [Fact]
     public void Route_StartsFromTheNearestWaypointThatHasAWayThrough()
     {
-        GameController game = Game(VehicleType.accelo);
+        GameController game = Play.Game(VehicleType.accelo);
         Waypoint deadEnd = GameObject.Find("DE").GetComponent<Waypoint>();
         Vector3 truck = GameController.GetVehicle().transform.position;
         Assert.Same(deadEnd, RouteCalculator.GetNearestWaypoint(truck, new System.Collections.Generic.List<Waypoint>()));
@@ -140,7 +130,7 @@ public class DrivingTests
     [Fact]
     public void J13_CheckpointsShowStopAndFinishTheJobOnce()
     {
-        GameController game = Game(VehicleType.accelo);
+        GameController game = Play.Game(VehicleType.accelo);
         EngineHost.RunSeconds(2.5f);
         game.OnButtonGetTheJobClicked();
         Collider truck = TruckCollider();
@@ -180,7 +170,7 @@ public class DrivingTests
     [Fact]
     public void Profit_LessTheWrongTruckPenalty()
     {
-        GameController game = Game(VehicleType.axor);
+        GameController game = Play.Game(VehicleType.axor);
         Missions().missionPack.SetCurrentMission(0);
         game.OnButtonGetTheJobClicked();
         Missions().FirstCHeckPoint();
@@ -195,7 +185,7 @@ public class DrivingTests
     [Fact]
     public void J14_SpeedLimitAlertAndTicket()
     {
-        GameController game = Game(VehicleType.accelo);
+        GameController game = Play.Game(VehicleType.accelo);
         EngineHost.Trigger(GameObject.Find("Speed60"), TruckCollider(), true);
         Assert.Equal(60, DashBoard.currentSpeedLimit);
         Assert.Equal("60", Play.Find<Text>("TextCurrentSpeedLimit").text);
@@ -220,7 +210,7 @@ public class DrivingTests
     [Fact]
     public void Ticket_CancelledBySlowingDownBeforeFiveSeconds()
     {
-        GameController game = Game(VehicleType.accelo);
+        GameController game = Play.Game(VehicleType.accelo);
         GameController.carControllerV3.speed = 80;
         EngineHost.RunSeconds(3);
         GameController.carControllerV3.speed = 10;
@@ -232,7 +222,7 @@ public class DrivingTests
     [Fact]
     public void J15_DashboardSpeedGearAndNeedles()
     {
-        Game(VehicleType.accelo);
+        Play.Game(VehicleType.accelo);
         DashBoard dash = Object.FindObjectOfType<DashBoard>();
         RCC_CarControllerV3 car = GameController.carControllerV3;
         car.speed = -30;
@@ -261,7 +251,7 @@ public class DrivingTests
     [Fact]
     public void J16_CabinDashboardLightsSignalsAndNeedles()
     {
-        Game(VehicleType.accelo, Constants.CONTROL_TYPE_STEERING_WHEEL);
+        Play.Game(VehicleType.accelo, Constants.CONTROL_TYPE_STEERING_WHEEL);
         GameObject truck = GameController.GetVehicle();
         DashBoardCabin cabin = truck.GetComponent<DashBoardCabin>();
         RCC_CarControllerV3 car = GameController.carControllerV3;

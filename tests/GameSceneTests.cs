@@ -5,19 +5,10 @@ using Xunit;
 
 public class GameSceneTests
 {
-    static GameController Game(int controlType = 0)
-    {
-        Play.Scene("Splash");
-        PlayerPrefs.SetInt(Constants.KEY_CONTROL_TYPE, controlType);
-        EngineHost.LoadScene("GameScene");
-        EngineHost.RunFrames(1);
-        return GameController.Instance;
-    }
-
     [Fact]
     public void J17_CameraButtonsSlideAndSwitchTheCameraType()
     {
-        GameController game = Game();
+        GameController game = Play.Game();
         VehicleCameraController cameras = game.vehicleCameraController;
         Transform truck = GameController.GetVehicle().transform;
         Transform view = cameras.targetCamera.transform;
@@ -46,7 +37,7 @@ public class GameSceneTests
     [Fact]
     public void CameraPlacement_FollowBehindAndOrbitWithinBounds()
     {
-        GameController game = Game();
+        GameController game = Play.Game();
         VehicleCameraController cameras = game.vehicleCameraController;
         Transform truck = GameController.GetVehicle().transform;
         truck.rotation = Quaternion.Euler(0, 90, 0);
@@ -69,7 +60,7 @@ public class GameSceneTests
     [Fact]
     public void MapCamera_HoldsAboveTheTruckTurningWithItsHeadingOnly()
     {
-        Game();
+        Play.Game();
         Transform truck = GameController.GetVehicle().transform;
         truck.position = new Vector3(12, 3, 40);
         truck.rotation = Quaternion.Euler(20, 90, 10);
@@ -84,7 +75,7 @@ public class GameSceneTests
     [Fact]
     public void J18_SteeringWheelFollowsTiltOrTheOnScreenWheel()
     {
-        Game(Constants.CONTROL_TYPE_ACCELEROMETER);
+        Play.Game(VehicleType.accelo, Constants.CONTROL_TYPE_ACCELEROMETER);
         Transform wheel = GameController.GetVehicle().GetComponent<SteeringWheelTruck>().steeringWheel;
         CrossPlatformInputManager.SetAxisRaw("Horizontal", 1);
         EngineHost.RunFrames(5);
@@ -93,7 +84,7 @@ public class GameSceneTests
         Assert.Equal(360 - 100 * 0.5f * 0.02f, wheel.localEulerAngles.z, 2);
         CrossPlatformInputManager.SetAxisRaw("Horizontal", 0);
 
-        GameController game = Game(Constants.CONTROL_TYPE_STEERING_WHEEL);
+        GameController game = Play.Game(VehicleType.accelo, Constants.CONTROL_TYPE_STEERING_WHEEL);
         wheel = GameController.GetVehicle().GetComponent<SteeringWheelTruck>().steeringWheel;
         game.steeringWheelController.input = -1;
         EngineHost.RunFrames(2);
@@ -103,7 +94,7 @@ public class GameSceneTests
     [Fact]
     public void J19_QualityFirstRunTogglesAndSettingsPanel()
     {
-        Game();
+        Play.Game();
         QualityController quality = Object.FindObjectOfType<QualityController>();
         Terrain terrain = quality.arrayOfTerrains[0];
         Assert.True(quality.panelSettings.activeSelf);
@@ -167,7 +158,7 @@ public class GameSceneTests
     [Fact]
     public void J20_CityLoadsOnEnterAndTheDealerTriggerOpensTheStore()
     {
-        Game();
+        Play.Game();
         EngineHost.RegisterPrefab("Cities/Test", () => new GameObject("City"));
         CityCreatorController city = new GameObject("CityTrigger").AddComponent<CityCreatorController>();
         city.prefabName = "Cities/Test";

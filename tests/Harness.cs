@@ -57,6 +57,17 @@ public static class Play
         EngineHost.RunFrames(1);
     }
 
+    /// <summary>The game scene with the truck and control type chosen in the store.</summary>
+    public static GameController Game(VehicleType truck = VehicleType.accelo, int controlType = 0)
+    {
+        Scene("Splash");
+        PlayerPrefs.SetInt(Constants.KEY_CONTROL_TYPE, controlType);
+        UserProfile.GetInstance().lastSelectedVehicle = truck;
+        EngineHost.LoadScene("GameScene");
+        EngineHost.RunFrames(1);
+        return GameController.Instance;
+    }
+
     public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     /// <summary>Test-only: what the store calls once a product is paid.</summary>

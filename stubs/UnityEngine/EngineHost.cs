@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Runtime.Serialization;
 
 namespace UnityEngine
 {
@@ -109,7 +108,7 @@ namespace UnityEngine
             ForEachBehaviour("LateUpdate");
             ForEachBehaviour("OnGUI");
             RunLoads();
-            RunDestroys(false);
+            RunDestroys();
             if (pendingScene != null) LoadScene(pendingScene);
         }
 
@@ -236,11 +235,11 @@ namespace UnityEngine
             doomed.Add(new Doomed { target = obj, time = Time.time + delay });
         }
 
-        static void RunDestroys(bool all)
+        static void RunDestroys()
         {
             foreach (Doomed d in doomed.ToArray())
             {
-                if (!all && d.time > Time.time + 1e-5f) continue;
+                if (d.time > Time.time + 1e-5f) continue;
                 doomed.Remove(d);
                 if (!d.target.destroyed) DestroyNow(d.target);
             }
@@ -280,13 +279,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object copy = (Object)CloneMethod.Invoke(original, null);
-                typeof(Object).GetField("id", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(copy, NextId());
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject clone = null;
             Build(() =>
@@ -300,9 +293,6 @@ namespace UnityEngine
             });
             return original is GameObject ? clone : (Object)map[original];
         }
-
-        static readonly MethodInfo CloneMethod = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-        static int NextId() { return new Object().GetInstanceID(); }
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map)
         {
@@ -377,17 +367,12 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(DeepCopy(item, map));
                 return copy;
             }
-            object plain = RuntimeHelpers_GetUninitialized(t);
+            object plain = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             map[value] = plain;
             for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
                 foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     f.SetValue(plain, DeepCopy(f.GetValue(value), map));
             return plain;
-        }
-
-        static object RuntimeHelpers_GetUninitialized(Type t)
-        {
-            return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
 
         // ---- messages ----
