@@ -35,6 +35,7 @@ public class ButtonWorkshopOptions : MonoBehaviour
         if (listTexture == null || listTexture.Length == 0)
         {
             currentTruckPaint.listOfDecals[0].gameObject.SetActive(false);
+            currentTruckPaint.listOfDecals[1].gameObject.SetActive(false);
         }
         else
         {

@@ -132,6 +132,7 @@ public class InAppManager : MonoBehaviour
         if (bundleId == GetProductBundleId(UnityInAppController.ProductList.allin.ToString()))
         {
             SetAllProductAsOwned();
+            AdController.OnBuyNoAds();
         }
         else if (bundleId == GetProductBundleId(UnityInAppController.ProductList.removeads.ToString()))
         {

@@ -33,6 +33,7 @@ public class RealtimeCubemap : MonoBehaviour {
 
 	// Only continue updating the cubemap if the desired update rate has been reached
 	float interval=0;
+	int nextFace=0;
 	void LateUpdate() {
 		if (renderCubemap && materialRelfection.Length>0) {
 			// Renders at most once per 1/80 s (0.0125 s): at 60 fps one frame adds 0.0167 and
@@ -43,9 +44,8 @@ public class RealtimeCubemap : MonoBehaviour {
 			}
 			interval = 0;
 			if (oneFacePerFrame) {
-				// Cycles faces 0 to 5, e.g. frame 14 gives face 2, mask 4; a full refresh takes
-				// six renders.
-				int faceToRender = Time.frameCount % 6;
+				// Cycles faces 0 to 5 in turn, one per render; a full refresh takes six renders.
+				int faceToRender = nextFace++ % 6;
 				int faceMask = 1 << faceToRender;
 				UpdateCubemap(faceMask);
 			} else {

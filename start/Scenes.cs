@@ -74,7 +74,8 @@ public static partial class Scenes
         GameObject fader = Obj("ScreenFader");
         fader.AddComponent<RectTransform>();
         Image image = fader.AddComponent<Image>();
-        image.color = Color.black;
+        image.color = Color.clear;
+        image.enabled = false;
         fader.AddComponent<ScreenFader>().imageFader = image;
         Add<SplashController>("SplashController");
         GameObject canvas = Ui<RectTransform>("Canvas", null).gameObject;

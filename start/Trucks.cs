@@ -20,6 +20,7 @@ public static partial class Scenes
         truck.tag = "Truck";
         truck.AddComponent<RCC_CarControllerV3>();
         truck.AddComponent<Rigidbody>();
+        truck.AddComponent<BoxCollider>();
 
         // Cargo: shown while a mission this truck carries runs.
         GameObject cargo = Obj("Cargo", truck, false);

@@ -7,7 +7,7 @@ public class DrivingTests
     static MissionController Missions() { return GameController.Instance.missionController; }
     static GameObject Grip(int mission) { return Missions().missionPack.listOfMissions[mission].onMissionStart.listOfObjectsToActivate[0]; }
     static GameObject Delivery(int mission) { return Missions().missionPack.listOfMissions[mission].onFirstCheckPoint.listOfObjectsToActivate[0]; }
-    static Collider TruckCollider() { return GameController.GetVehicle().AddComponent<BoxCollider>(); }
+    static Collider TruckCollider() { return GameController.GetVehicle().GetComponent<Collider>(); }
 
     static void StopInside(GameObject checkPoint, Collider truck)
     {

@@ -163,7 +163,7 @@ public class GameSceneTests
         CityCreatorController city = new GameObject("CityTrigger").AddComponent<CityCreatorController>();
         city.prefabName = "Cities/Test";
         city.transform.position = new Vector3(5, 0, 5);
-        Collider truck = GameController.GetVehicle().AddComponent<BoxCollider>();
+        Collider truck = GameController.GetVehicle().GetComponent<Collider>();
         Collider other = new GameObject("Car").AddComponent<BoxCollider>();
         EngineHost.Trigger(city.gameObject, other, true);
         Assert.Null(GameObject.Find("City(Clone)"));

@@ -20,7 +20,11 @@ public class ServicesTests
             EngineHost.RunSeconds(1);
             Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
             Assert.True(GameObject.Find("AdController").GetComponent<GoogleAds>().bannerVisible);
-            EngineHost.RunSeconds(9);
+            Image fader = GameObject.Find("ScreenFader").GetComponent<Image>();
+            Assert.False(fader.enabled); // the splash shows uncovered
+            EngineHost.RunSeconds(1.1f);
+            Assert.True(fader.enabled && fader.color.a > 0); // and then fades out
+            EngineHost.RunSeconds(8);
         }
         finally { EngineHost.SceneLoaded -= record; }
         Assert.Equal(new[] { "Splash", "LoadScene", "TruckStore" }, loads);
@@ -123,6 +127,7 @@ public class ServicesTests
         Assert.False(InAppManager.OwnProduct("allin"));
 
         Play.Pay("allin");
+        Assert.False(AdController.ShouldShowAds() || GameObject.Find("AdController").GetComponent<GoogleAds>().bannerVisible);
         foreach (UnityInAppController.ProductList p in System.Enum.GetValues(typeof(UnityInAppController.ProductList)))
             Assert.True(InAppManager.OwnProduct(p.ToString()), p.ToString());
 

@@ -170,7 +170,7 @@ public class WorkshopTests
         Assert.Equal(Color.white, Option("ButtonDoorFlames").GetComponent<Image>().color);
         Assert.True(paint.listOfDecals[3].gameObject.activeSelf);
         Option("ButtonDoorNone").OnButtonWorkshopDecalDoorClicked(0);
-        Assert.False(paint.listOfDecals[0].gameObject.activeSelf);
+        Assert.False(paint.listOfDecals[0].gameObject.activeSelf || paint.listOfDecals[1].gameObject.activeSelf);
         Assert.Empty(EngineHost.Errors);
     }
 }

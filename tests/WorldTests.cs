@@ -381,12 +381,14 @@ public class WorldTests
         RenderTexture rt = (RenderTexture)m1.GetTexture("_Cube");
         Assert.Equal(new[] { 1, 63 }, new[] { cam.renderCount, cam.lastCubemapFaceMask });
         Assert.True(rt.isCubemap && m2.GetTexture("_Cube") == rt && !cam.enabled);
-        for (int frame = 2; frame <= 6; frame++)
+        List<int> masks = new List<int>();
+        for (int frame = 2; frame <= 13; frame++)
         {
+            int before = cam.renderCount;
             RunFrames(1);
-            if (frame % 2 == 0) Assert.Equal(1 << (frame % 6), cam.lastCubemapFaceMask);
+            if (cam.renderCount > before) masks.Add(cam.lastCubemapFaceMask);
         }
-        Assert.Equal(4, cam.renderCount); // every second frame
+        Assert.Equal(new[] { 1, 2, 4, 8, 16, 32 }, masks); // every second frame, all six faces in turn
         mirror.enabled = false;
         Assert.True(cam == null && rt == null);
         mirror.enabled = true;
