@@ -24,6 +24,7 @@ public class CameraScreenShot : MonoBehaviour {
 			RenderTexture.active = currentCamera.targetTexture;
 			screenShot.ReadPixels(new Rect(0, 0, resWidth, resHeight), 0, 0,false);
 			byte[] bytes = screenShot.EncodeToJPG();
+			Destroy(screenShot);
 
 			if(onTakePhoto!=null){
 				onTakePhoto(bytes);

@@ -14,7 +14,7 @@ public class LookAt : MonoBehaviour
 
         if (lockX == true || lockY == true || lockZ == true)
         {
-            Quaternion _rotation = transform.rotation;
+            Vector3 _rotation = transform.eulerAngles;
 
             if (lockX == true)
                 _rotation.x = 0.0f;
@@ -25,7 +25,7 @@ public class LookAt : MonoBehaviour
             if (lockZ == true)
                 _rotation.z = 0.0f;
 
-            transform.rotation = _rotation;
+            transform.eulerAngles = _rotation;
         }
     }
 }

@@ -55,9 +55,15 @@ public class MessageDialog : MonoBehaviour
         Close();
     }
 
+    bool closed;
+
     void Close()
     {
-		Time.timeScale = MessageDialogCreator.originalTimeScale;
+        if (closed)
+            return;
+        closed = true;
+		if (--MessageDialogCreator.openDialogs == 0)
+			Time.timeScale = MessageDialogCreator.originalTimeScale;
         Destroy(this.gameObject, 0.1f);
     }
 }

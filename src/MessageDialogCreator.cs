@@ -3,6 +3,7 @@ using UnityEngine;
 public class MessageDialogCreator : MonoBehaviour
 {
     public static float originalTimeScale = 0;
+    public static int openDialogs = 0;
    
     public static void ShowMessageDialog(string title, string message, string buttonConfirmationTrueText,
                                                 string buttonConfirmationFalseText,
@@ -24,7 +25,8 @@ public class MessageDialogCreator : MonoBehaviour
         panel.buttonClose.SetActive(false);
         panel.buttonOk.SetActive(false);
 
-		originalTimeScale = Time.timeScale;
+		if (openDialogs++ == 0)
+			originalTimeScale = Time.timeScale;
 		Time.timeScale = 0;
     }
 
@@ -46,7 +48,8 @@ public class MessageDialogCreator : MonoBehaviour
         panel.buttonConfirmationTrue.SetActive(false);
         panel.buttonConfirmationFalse.SetActive(false);
 
-		originalTimeScale = Time.timeScale;
+		if (openDialogs++ == 0)
+			originalTimeScale = Time.timeScale;
 		Time.timeScale = 0;
     }
 
@@ -65,7 +68,8 @@ public class MessageDialogCreator : MonoBehaviour
         panel.buttonConfirmationTrue.SetActive(false);
         panel.buttonConfirmationFalse.SetActive(false);
 
-		originalTimeScale = Time.timeScale;
+		if (openDialogs++ == 0)
+			originalTimeScale = Time.timeScale;
 		Time.timeScale = 0;
     }
 

@@ -33,7 +33,8 @@ public class NPCPath : MonoBehaviour
         {
             foreach (Transform _transform in this.transform)
             {
-                Debug.DrawLine(_transform.position, _transform.GetComponent<Waypoint>().next.transform.position,color);
+                if (_transform.GetComponent<Waypoint>().next != null)
+                    Debug.DrawLine(_transform.position, _transform.GetComponent<Waypoint>().next.transform.position,color);
             }
         }
     }

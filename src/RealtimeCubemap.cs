@@ -91,7 +91,7 @@ public class RealtimeCubemap : MonoBehaviour {
 	void OnDisable()  {
 		if (localCamera) {
 			// Destroying both lets the next UpdateCubemap build them again.
-			DestroyImmediate(localCamera);
+			DestroyImmediate(go);
 		}
 		if (rtex) {
 			DestroyImmediate(rtex);

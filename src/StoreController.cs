@@ -143,7 +143,7 @@ public class StoreController : MonoBehaviour {
             MessageDialogCreator.ShowMessageDialog(string.Empty, msg, LocalizationManager.GetText("YES"), LocalizationManager.GetText("NO"), OnButtonDialogYesClicked, null, null);
         }
 
-        textAvailableCache.text = "$" + UserProfile.GetInstance().availableCache;
+        textAvailableCache.text = string.Format("{0:C2}", UserProfile.GetInstance().availableCache);
     }
 
     private void OnButtonDialogYesClicked(object data) {

@@ -120,7 +120,7 @@ public class TrafficLightGroupController : MonoBehaviour {
                 meshRendererRed.sharedMaterial = materialOff;
             }
 
-            Invoke("UpdateYellowLight2", 8f);
+            Invoke("UpdateYellowLight2", TRAFFIC_LIGHT_YELLOW_INTERVAL);
 
         } else if (lightStatus == LightStatus.green) {
             // Acende o verde do semáforo 1
@@ -169,7 +169,7 @@ public class TrafficLightGroupController : MonoBehaviour {
                 boxCollider.SetActive(true);
             }
 
-            Invoke("UpdateYellowLight1", 8f);
+            Invoke("UpdateYellowLight1", TRAFFIC_LIGHT_YELLOW_INTERVAL);
         }
     }
 }

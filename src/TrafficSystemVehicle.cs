@@ -36,9 +36,9 @@ public class TrafficSystemVehicle : MonoBehaviour {
 	}
 
 	void Start () {
-		// Driving logic runs every 5 seconds, first after 5; torque and brake keep their last
-		// values in between.
-		InvokeRepeating ("UpdateCar", 5.0f, 5.0f);
+		// Driving logic runs every physics step, first after 5 seconds; torque and brake keep their
+		// last values in between.
+		InvokeRepeating ("UpdateCar", 5.0f, Time.fixedDeltaTime);
 	}
 
 	public void SetTrafficLight(TraficLightController traficLightController){

@@ -202,6 +202,13 @@ public class ServicesTests
         Assert.False(no);
         EngineHost.RunFrames(10);
         Assert.Empty(Object.FindObjectsOfType<MessageDialog>());
+
+        // An ok callback that opens another dialog: time stays stopped until the last one closes.
+        MessageDialogCreator.ShowMessageDialog("T", "Done", "Ok", data => MessageDialogCreator.ShowMessageDialog("T", "Again?", "Yes", "No", d => { }, null, null), null);
+        Object.FindObjectOfType<MessageDialog>().OnButtonOkClicked();
+        Assert.Equal(0, Time.timeScale);
+        Object.FindObjectsOfType<MessageDialog>()[1].OnButtonConfirmationTrue();
+        Assert.Equal(1.2f, Time.timeScale);
     }
 
     [Fact]

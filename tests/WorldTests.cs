@@ -89,7 +89,7 @@ public class WorldTests
         });
         string go = "off,off,off,green,walkG", stop = "red,walkR,off,off,off X", yellow = "off,off,yellow,off,walkG";
         string[] expected = { go + " | " + stop, go + " | " + stop, yellow + " | " + stop, stop + " | " + go, stop + " | " + yellow };
-        float[] steps = { 0.5f, 7.3f, 8, 0.5f, 15.4f }; // to 0.5, 7.8, 15.8, 16.3 and 31.7 s
+        float[] steps = { 0.5f, 11.3f, 4, 0.5f, 15.4f }; // to 0.5, 11.8, 15.8, 16.3 and 31.7 s
         for (int i = 0; i < steps.Length; i++)
         {
             RunSeconds(steps[i]);
@@ -98,7 +98,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J23_TrafficVehicleDrivesEveryFiveSecondsSteersWhenSeenAndWaitsBehindNpcs()
+    public void J23_TrafficVehicleDrivesFromFiveSecondsSteersWhenSeenAndWaitsBehindNpcs()
     {
         Fresh.Start();
         TrafficSystemVehicle seen = null, hidden = null;
@@ -108,7 +108,7 @@ public class WorldTests
         RunSeconds(0.2f);
         Assert.Equal(new[] { 7f, 0f, 7f }, new[] { Wheel(seen, 0).motorTorque, Wheel(seen, 0).brakeTorque, Wheel(seen, 1).motorTorque });
         Assert.Equal(20, seen.GetComponent<Rigidbody>().velocity.magnitude, 3);
-        Assert.Equal(10, seen.listOfWheels[0].localEulerAngles.x, 1);
+        Assert.Equal(50, seen.listOfWheels[0].localEulerAngles.x, 1); // a frame's turn at each of five steps
         Assert.True(seen.transform.forward.x > 0.95f);
         Near(Vector3.forward, hidden.transform.forward);
         // Blocked while an NPC is in its trigger; only an NPC leaving frees it.
@@ -136,19 +136,23 @@ public class WorldTests
             Waypoint w1 = Wp("W1", 0, 30), w2 = Wp("W2", 30, 30), w3 = Wp("W3", 30, 0);
             w1.left = w2; w2.right = w3; w3.next = w1; // one branch each: the missing ones are passed over
             car = Car("Car", 0, w1);
-            car.arrivalDistance = 1000;
+            car.arrivalDistance = 1;
         });
         Trigger(light.gameObject, Body(car), true);
         Trigger(light.gameObject, Tagged("Player"), true); // not an NPC: ignored
         RunSeconds(0.1f);
         string trace = "";
-        for (int i = 1; i <= 7; i++) // the car updates at 5, 10, ... 35 s; it leaves the light's trigger at 30 s
+        for (int i = 1; i <= 7; i++) // the car arrives at 0, 5, ... 30 s and drives from 5 s; it leaves the light's trigger at 30 s
         {
+            car.transform.position = car.nextWaypoint.transform.position;
             RunSeconds(5);
             trace += car.nextWaypoint.name + (Wheel(car, 0).brakeTorque > 0 ? "! " : " ");
             if (i == 6) Trigger(light.gameObject, Body(car), false);
         }
-        Assert.Equal("W1! W1! W2 W3 W1 W1! W2 ", trace);
+        Assert.Equal("W1! W1! W2 W3 W1 W2! W3 ", trace); // at 25.1 s yellow still lets it go on to W2
+        car.transform.position = car.nextWaypoint.transform.position;
+        RunFrames(3); // arrival is seen within a step, not 5 s later
+        Assert.Equal("W1", car.nextWaypoint.name);
     }
 
     [Fact]
