@@ -11,7 +11,7 @@ public class CheckPointController : MonoBehaviour
 
     void OnEnable()
     {
-        GameController.Instance.CauculateRoute(waypoint);
+        GameController.Instance.CalculateRoute(waypoint);
     }
 
     void OnDisable()
@@ -59,7 +59,7 @@ public class CheckPointController : MonoBehaviour
             if (checkPointType == CheckPointType.Grip)
             {
                 GameController.GetVehicle().GetComponent<TruckCargoController>().OnFirstCheckPoint(MissionController.missionId);
-                GameController.Instance.missionController.FirstCHeckPoint();
+                GameController.Instance.missionController.FirstCheckPoint();
             }
             else
             {

@@ -8,7 +8,7 @@ public class Constants
     public const int LAYER_DEFAULT = 0;
     public const int LAYER_GLOW = 19;
 
-    public const float DEFAUL_TIME_SCALE = 1.2f;
+    public const float DEFAULT_TIME_SCALE = 1.2f;
 
     // Total Truck Count
     public const int TOTAL_TRUCK_NUMBER = 5;

@@ -272,7 +272,7 @@ public class GameController : MonoBehaviour {
 		panelOverSpeedTicket.SetActive (false);
 	}
 
-	public void CauculateRoute(Waypoint waypointEnd)
+	public void CalculateRoute(Waypoint waypointEnd)
     {
 		currentWaypoint = waypointEnd;
 		List<Waypoint> excludedWaypoints = new List<Waypoint> ();

@@ -42,7 +42,7 @@ public class InAppManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 	}
 
-	public static string GetProdutcPrice(string productId)
+	public static string GetProductPrice(string productId)
 	{
         productId = GetProductBundleId(productId).ToLower();
 		return Instance.unityInAppController.GetLocalizedPrice(productId);

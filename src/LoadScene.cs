@@ -27,10 +27,10 @@ public class LoadScene : MonoBehaviour
     
 	void Start()
 	{
-		ScreenFader.Execute(ScreenFader.Action.fadeIn,OnFadeInFinised);
+		ScreenFader.Execute(ScreenFader.Action.fadeIn,OnFadeInFinished);
 	}
     
-	public void OnFadeInFinised()
+	public void OnFadeInFinished()
 	{
 		StartCoroutine(Load());
 	}
@@ -50,12 +50,12 @@ public class LoadScene : MonoBehaviour
 			if(async.progress > 0.87f && !activatingScene)
 			{
 				activatingScene = true;
-				ScreenFader.Execute(ScreenFader.Action.fadeOut,OnFadeOutFinised);
+				ScreenFader.Execute(ScreenFader.Action.fadeOut,OnFadeOutFinished);
 			}
 		}
 	}
     
-	public void OnFadeOutFinised()
+	public void OnFadeOutFinished()
 	{
 		activatingScene = false;
 		async.allowSceneActivation = true;

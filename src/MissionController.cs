@@ -130,10 +130,10 @@ public class MissionController : MonoBehaviour {
         missionCompleted = false;
         missionId = missionPack.GetCurrentMission().missionId;
         missionPack.GetCurrentMission().StartMission();
-        GameController.GetVehicle().GetComponent<TruckCargoController>().OnStartMisson(missionId);
+        GameController.GetVehicle().GetComponent<TruckCargoController>().OnStartMission(missionId);
     }
 
-	public void FirstCHeckPoint(){
+	public void FirstCheckPoint(){
 
 		missionPack.GetCurrentMission ().FirstCheckPoint ();
 	}

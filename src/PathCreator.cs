@@ -6,7 +6,7 @@ public class PathCreator : MonoBehaviour {
 	/// <summary>
 	/// Static flag read by Waypoint; Waypoint.Start sets it to false.
 	/// </summary>
-	public static bool debigMode = true;
+	public static bool debugMode = true;
 
 	public bool createWaypoints = false;
 	public GameObject prefabWayPoint;

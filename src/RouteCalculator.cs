@@ -112,7 +112,7 @@ public class RouteCalculator : MonoBehaviour
 
     public static Waypoint GetNearestWaypoint(Vector3 referencePosition, List<Waypoint> listOfDeadStart)
     {
-        float minimunDistance = float.MaxValue;
+        float minimumDistance = float.MaxValue;
         Waypoint nearestWaypoint = null;
         foreach (Transform child in instance.transform)
         {
@@ -122,9 +122,9 @@ public class RouteCalculator : MonoBehaviour
                 {
       
                     float distance = Vector3.Distance(referencePosition, waypoint.transform.position);
-                    if(minimunDistance > distance)
+                    if(minimumDistance > distance)
                     {
-                        minimunDistance = distance;
+                        minimumDistance = distance;
                         nearestWaypoint = waypoint;
                     }
                 }

@@ -138,7 +138,7 @@ public class StoreController : MonoBehaviour {
             UserProfile.Save();
             RefreshSelectedTruck();
         } else {
-            string price = InAppManager.GetProdutcPrice(selectedVehicleType.ToString());
+            string price = InAppManager.GetProductPrice(selectedVehicleType.ToString());
             string msg = LocalizationManager.GetText("BUY_TRUCK_QUESTION").Replace("#PRICE#", price);
             MessageDialogCreator.ShowMessageDialog(string.Empty, msg, LocalizationManager.GetText("YES"), LocalizationManager.GetText("NO"), OnButtonDialogYesClicked, null, null);
         }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TruckCargoController : MonoBehaviour {
     public Mission[] listOfMissions;
 
-    public void OnStartMisson(string missionId) {
+    public void OnStartMission(string missionId) {
         foreach (Mission mission in listOfMissions) {
             if (mission.missionId == missionId) {
                 mission.StartMission();

@@ -20,7 +20,7 @@ public class Waypoint : MonoBehaviour {
 
 	void Start () {
 		// Any waypoint starting turns the shared debug flag off.
-		PathCreator.debigMode=false;
+		PathCreator.debugMode=false;
 		if(busStop!=null){
 			busStopComponent = busStop.GetComponent<BusStop>();
 			if(busStopComponent != null){
@@ -30,7 +30,7 @@ public class Waypoint : MonoBehaviour {
 		}
 
 		// The flag was just cleared, so the markers are always hidden after Start.
-		if(!PathCreator.debigMode || Application.isPlaying){
+		if(!PathCreator.debugMode || Application.isPlaying){
 			foreach (MeshRenderer item in listOfMeshRenderes) {
 				item.enabled = false;
 			}
@@ -50,7 +50,7 @@ public class Waypoint : MonoBehaviour {
 			// Zeroing local X removes pitch so arrows stay level when targets differ in height.
 			arrowNext.localEulerAngles = new Vector3(0, arrowNext.localEulerAngles.y,arrowNext.localEulerAngles.z);
 
-			if(PathCreator.debigMode){
+			if(PathCreator.debugMode){
 				Gizmos.DrawLine(from,to);
 			}
 		}else{
@@ -63,7 +63,7 @@ public class Waypoint : MonoBehaviour {
 			arrowLeft.gameObject.SetActive(true);
 			arrowLeft.LookAt(to);
 			arrowLeft.localEulerAngles = new Vector3(0, arrowLeft.localEulerAngles.y,arrowLeft.localEulerAngles.z);
-			if(PathCreator.debigMode){
+			if(PathCreator.debugMode){
 				Gizmos.DrawLine(from,to);
 			}
 		}else{
@@ -76,7 +76,7 @@ public class Waypoint : MonoBehaviour {
 			arrowRight.gameObject.SetActive(true);
 			arrowRight.LookAt(to);
 			arrowRight.localEulerAngles = new Vector3(0, arrowRight.localEulerAngles.y,arrowRight.localEulerAngles.z);
-			if(PathCreator.debigMode){
+			if(PathCreator.debugMode){
 				Gizmos.DrawLine(from,to);
 			}
 		}else{

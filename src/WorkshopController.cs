@@ -61,8 +61,8 @@ public class WorkshopController : MonoBehaviour
     {
         // Subscribe here and unsubscribe in OnDisable so re-enabling never adds duplicate
         // handlers.
-        panelSaveCustomPaint.onSaveCustomization += OnSaveCustomizarion;
-        panelSaveCustomPaint.onLoadCustomization += OnLoadCustomizarion;
+        panelSaveCustomPaint.onSaveCustomization += OnSaveCustomization;
+        panelSaveCustomPaint.onLoadCustomization += OnLoadCustomization;
     }
 
     private void OnDisable()
@@ -70,8 +70,8 @@ public class WorkshopController : MonoBehaviour
         // Revert unsaved edits. This does nothing once a save or load has cleared the backup.
         RestoreBackup();
 
-        panelSaveCustomPaint.onSaveCustomization -= OnSaveCustomizarion;
-        panelSaveCustomPaint.onLoadCustomization -= OnLoadCustomizarion;
+        panelSaveCustomPaint.onSaveCustomization -= OnSaveCustomization;
+        panelSaveCustomPaint.onLoadCustomization -= OnLoadCustomization;
     }
 
     public void OnSliderRotateValueChange()
@@ -105,13 +105,13 @@ public class WorkshopController : MonoBehaviour
         listOfTruckPaint[selectedTruck].listOfMaterials[1].color = listOfOriginalColors[1];
     }
 
-    private void OnSaveCustomizarion()
+    private void OnSaveCustomization()
     {
         // Dropping the backup keeps the saved colours when leaving instead of reverting them.
         listOfOriginalColors = null;
     }
 
-    private void OnLoadCustomizarion()
+    private void OnLoadCustomization()
     {
         listOfOriginalColors = null;
         // Reselect part 0 so the composer shows the colour that was just loaded.

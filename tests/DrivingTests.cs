@@ -119,7 +119,7 @@ public class DrivingTests
         Assert.Same(deadEnd, RouteCalculator.GetNearestWaypoint(truck, new System.Collections.Generic.List<Waypoint>()));
         Waypoint w6 = GameObject.Find("W6").GetComponent<Waypoint>();
         Assert.Null(RouteCalculator.ShortestPath(deadEnd, w6));
-        game.CauculateRoute(w6);
+        game.CalculateRoute(w6);
         LineRenderer line = GameObject.Find("LineRenderer").GetComponent<LineRenderer>();
         Vector3 start = GameObject.Find("W1").transform.position;
         Assert.Equal(new Vector3(start.x, -80, start.z), line.GetPosition(line.positionCount - 1));
@@ -173,7 +173,7 @@ public class DrivingTests
         GameController game = Play.Game(VehicleType.axor);
         Missions().missionPack.SetCurrentMission(0);
         game.OnButtonGetTheJobClicked();
-        Missions().FirstCHeckPoint();
+        Missions().FirstCheckPoint();
         Missions().FinishMission();
         Assert.Equal(6000 + 1000 - 250, UserProfile.GetInstance().availableCache);
         string summary = Missions().textJobCompleted.text;

@@ -106,8 +106,8 @@ public class ServicesTests
         Assert.Equal(new[] { InAppManager.GetProductBundleId("atego") }, finished);
 
         string id = InAppManager.GetProductBundleId("axor");
-        Assert.Equal(UnityInAppController.storeController.products.WithID(id).metadata.localizedPriceString, InAppManager.GetProdutcPrice("axor"));
-        Assert.NotEqual("", InAppManager.GetProdutcPrice("axor"));
+        Assert.Equal(UnityInAppController.storeController.products.WithID(id).metadata.localizedPriceString, InAppManager.GetProductPrice("axor"));
+        Assert.NotEqual("", InAppManager.GetProductPrice("axor"));
         InAppManager.RestoreAllPurchases();
         Assert.False(InAppManager.OwnProduct("axor"));
 

@@ -87,7 +87,7 @@ public class StoreTests
         for (int i = 0; i < 4; i++) store.OnButtonNextClicked();
         store.OnButtonBuyClicked();
         MessageDialog dialog = Object.FindObjectOfType<MessageDialog>();
-        Assert.Contains(InAppManager.GetProdutcPrice("actros"), dialog.textMessage.text);
+        Assert.Contains(InAppManager.GetProductPrice("actros"), dialog.textMessage.text);
         Assert.DoesNotContain("#PRICE#", dialog.textMessage.text);
         dialog.OnButtonConfirmationTrue();
         Assert.False(InAppManager.OwnProduct("actros"));

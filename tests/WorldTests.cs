@@ -323,7 +323,7 @@ public class WorldTests
         Assert.Equal(new[] { truck.gameObject }, entered);
         Assert.True(controls.transform.GetChild(0).gameObject.activeSelf);
         Assert.Single(Object.FindObjectsOfType<EventSystem>());
-        cargo.OnStartMisson("m1");
+        cargo.OnStartMission("m1");
         Assert.True(box.activeSelf && !old.activeSelf && !other.activeSelf);
         cargo.OnFirstCheckPoint("m1");
         cargo.OnLastCheckPoint("m1");
