@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class StoreController : MonoBehaviour {
-    public static VehicleType selectedVehicleType = VehicleType.cadillac;
+    public static VehicleType selectedVehicleType = VehicleType.accelo;
 
     public Text textTruckName;
     public Text textTruckDescription;
@@ -87,7 +87,7 @@ public class StoreController : MonoBehaviour {
             buttonBuy.SetActive(true);
         }
 
-        if (selectedVehicleType == VehicleType.cadillac || selectedVehicleType == VehicleType.actros || selectedVehicleType == VehicleType.atron) {
+        if (selectedVehicleType == VehicleType.accelo || selectedVehicleType == VehicleType.actros || selectedVehicleType == VehicleType.atron) {
             buttonWorkshop.SetActive(false);
         } else {
             buttonWorkshop.SetActive(true);
@@ -95,7 +95,7 @@ public class StoreController : MonoBehaviour {
     }
 
     public void OnButtonPreviousClicked() {
-        if (selectedVehicleType == VehicleType.cadillac) {
+        if (selectedVehicleType == VehicleType.accelo) {
             selectedVehicleType = VehicleType.mb1518;
         } else {
             selectedVehicleType--;

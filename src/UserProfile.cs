@@ -35,7 +35,7 @@ public class UserProfile {
         }
 
         if (userProfile.lastSelectedVehicle == VehicleType.none) {
-            userProfile.lastSelectedVehicle = VehicleType.cadillac;
+            userProfile.lastSelectedVehicle = VehicleType.accelo;
         }
     }
 

@@ -45,7 +45,7 @@ public class DrivingTests
     [Fact]
     public void GameStart_TiltControlAndNoWorkshopForAccelo()
     {
-        GameController game = Play.Game(VehicleType.cadillac);
+        GameController game = Play.Game(VehicleType.accelo);
         Assert.False(game.steeringWheel.activeSelf);
         Assert.True(RCC_Settings.Instance.useAccelerometerForSteering);
         Assert.Equal("Accelo", GameController.GetVehicle().name);
