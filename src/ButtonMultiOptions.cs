@@ -12,11 +12,11 @@ public class ButtonMultiOptions : MonoBehaviour {
 
     public void RemoveIconLocked()
     {
-        GameObject[] go = GameObject.FindGameObjectsWithTag("IconLocked");
+        GameObject[] lockedIcons = GameObject.FindGameObjectsWithTag("IconLocked");
 
         if (InAppManager.OwnProduct(UnityInAppController.ProductList.unlockworkshopdecals.ToString()))
         {
-            foreach (GameObject item in go)
+            foreach (GameObject item in lockedIcons)
             {
                 item.SetActive(false);
             }

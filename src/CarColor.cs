@@ -6,11 +6,11 @@ public class CarColor : MonoBehaviour {
 	public MeshRenderer meshRenderer;
 
 	void Start () {
-		string[] parent = gameObject.name.Split(' ');
-		if(parent.Length >= 2){
+		string[] nameParts = gameObject.name.Split(' ');
+		if(nameParts.Length >= 2){
 			// The second space-separated word of the name is the material index, e.g. "Car 2" uses
 			// entry 2; a non-numeric word throws.
-			meshRenderer.sharedMaterial = listOfMaterial[int.Parse(parent[1])];
+			meshRenderer.sharedMaterial = listOfMaterial[int.Parse(nameParts[1])];
 		}
 	}
 

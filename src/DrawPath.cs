@@ -42,9 +42,9 @@ public class DrawPath : MonoBehaviour {
 			// Draw the path as gizmos...
 			if (path != null) {
 				for (int i = 0; i < path.Count - 1; i++) {
-					Transform input = path [i];
-					Transform input2 = path [i + 1];
-					Debug.DrawLine (input.position, input2.position, color);  
+					Transform from = path [i];
+					Transform to = path [i + 1];
+					Debug.DrawLine (from.position, to.position, color);  
 				}
 			}
 		}

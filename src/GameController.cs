@@ -111,10 +111,10 @@ public class GameController : MonoBehaviour {
 			break;
 		}
 
-        GameObject myPrefab = Resources.Load<GameObject> (prefabPath);
+        GameObject prefab = Resources.Load<GameObject> (prefabPath);
 		
 		int index = (int) type;
-		GameObject truckObject = (GameObject)Instantiate (myPrefab, listOfTruckSpawnPoints [index].position, listOfTruckSpawnPoints [index].rotation);
+		GameObject truckObject = (GameObject)Instantiate (prefab, listOfTruckSpawnPoints [index].position, listOfTruckSpawnPoints [index].rotation);
 		truckObject.name = truckName;
 		selectedVehicle = truckObject;
 

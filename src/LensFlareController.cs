@@ -16,10 +16,10 @@ public class LensFlareController : MonoBehaviour
 	
 	void FixedUpdate ()
 	{
-        Vector3 _vector3 = transform.position - Camera.main.transform.position;
+        Vector3 fromCamera = transform.position - Camera.main.transform.position;
 
-        float result = Vector3.Dot(_vector3, Camera.main.transform.forward);
+        float depth = Vector3.Dot(fromCamera, Camera.main.transform.forward);
 
-        lensFlare.brightness = defaultBrightness * distanceReference / result;
+        lensFlare.brightness = defaultBrightness * distanceReference / depth;
 	}
 }

@@ -20,9 +20,9 @@ public class LoadScene : MonoBehaviour
         PlayerPrefs.SetString("NEXT_SCENE_NAME",sceneName);
         
 		GameObject go = new GameObject("Loader");
-		Loader c = go.AddComponent<Loader>();
+		Loader loader = go.AddComponent<Loader>();
 		
-		ScreenFader.Execute(ScreenFader.Action.fadeOut,c.PerformLoad);
+		ScreenFader.Execute(ScreenFader.Action.fadeOut,loader.PerformLoad);
 	}
     
 	void Start()

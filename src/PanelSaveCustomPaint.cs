@@ -61,9 +61,9 @@ public class PanelSaveCustomPaint : MonoBehaviour
         slotsUnlocked = InAppManager.OwnProduct(UnityInAppController.ProductList.unlockworkshopslots.ToString());
         if (slotsUnlocked)
         {
-            foreach (GameObject me in listOfLockedImages)
+            foreach (GameObject lockedImage in listOfLockedImages)
             {
-                me.SetActive(false);
+                lockedImage.SetActive(false);
             }
         }
         for(int i = 0;i < truckPaint.truckCustomizationList.listOfTruckCustomization.Length; i++)
@@ -259,9 +259,9 @@ public class PanelSaveCustomPaint : MonoBehaviour
     {
         if (bundleId.Contains(UnityInAppController.ProductList.unlockworkshopslots.ToString()))
         {
-            foreach (GameObject me in listOfLockedImages)
+            foreach (GameObject lockedImage in listOfLockedImages)
             {
-                me.SetActive(false);
+                lockedImage.SetActive(false);
             }
             slotsUnlocked = true;
         }

@@ -37,13 +37,13 @@ public class SteeringWheelTruck : MonoBehaviour
             if (buffer.Count > bufferSize)
             {
                 buffer.RemoveAt(0);
-                float aux = 0;
+                float sum = 0;
                 for (int i = 0; i < buffer.Count; i++)
                 {
-                    aux += buffer[i];
+                    sum += buffer[i];
                 }
 
-                steer = aux / (bufferSize * 2);
+                steer = sum / (bufferSize * 2);
             }
         }
         else

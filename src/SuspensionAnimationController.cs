@@ -12,8 +12,8 @@ public class SuspensionAnimationController : MonoBehaviour {
     public float suspensionTravel;
 
     void FixedUpdate() {
-        float div = this.pivotStartPosition.z - this.pivot.localPosition.z;
-        this.animationTime = Mathf.Clamp(div / suspensionTravel, 0, 1);
+        float compression = this.pivotStartPosition.z - this.pivot.localPosition.z;
+        this.animationTime = Mathf.Clamp(compression / suspensionTravel, 0, 1);
 
         this.animationSuspension["ArmatureAction"].normalizedTime = animationTime;
     }
