@@ -28,9 +28,7 @@ public class ButtonWorkshopOptions : MonoBehaviour
     public void OnButtonWorkshopDecalDoorClicked(int index)
     {
         buttonsParent.ClearSelection();
-        TruckPaint currentTruckPaint = null;
-
-        currentTruckPaint = workshopController.listOfTruckPaint[(int)UserProfile.GetInstance().lastSelectedVehicle];
+        TruckPaint currentTruckPaint = workshopController.listOfTruckPaint[(int)UserProfile.GetInstance().lastSelectedVehicle];
         
         if (listTexture == null || listTexture.Length == 0)
         {
@@ -53,9 +51,7 @@ public class ButtonWorkshopOptions : MonoBehaviour
     public void OnButtonWorkshopDecalHoodClicked(int index)
     {
         buttonsParent.ClearSelection();
-        TruckPaint currentTruckPaint = null;
-
-        currentTruckPaint = workshopController.listOfTruckPaint[(int)UserProfile.GetInstance().lastSelectedVehicle];
+        TruckPaint currentTruckPaint = workshopController.listOfTruckPaint[(int)UserProfile.GetInstance().lastSelectedVehicle];
         if (listTexture == null || listTexture.Length == 0)
         {
             currentTruckPaint.listOfDecals[2].gameObject.SetActive(false);
@@ -73,9 +69,7 @@ public class ButtonWorkshopOptions : MonoBehaviour
     public void OnButtonWorkshopDecalBumperClicked(int index)
     {
         buttonsParent.ClearSelection();
-        TruckPaint currentTruckPaint = null;
-
-        currentTruckPaint = workshopController.listOfTruckPaint[(int)UserProfile.GetInstance().lastSelectedVehicle];
+        TruckPaint currentTruckPaint = workshopController.listOfTruckPaint[(int)UserProfile.GetInstance().lastSelectedVehicle];
         if (listTexture == null || listTexture.Length == 0)
         {
             currentTruckPaint.listOfDecals[3].gameObject.SetActive(false);

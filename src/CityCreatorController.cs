@@ -22,7 +22,7 @@ public class CityCreatorController : MonoBehaviour {
 	IEnumerator performCreation()
 	{
 		GameObject prefab = (GameObject)Resources.Load(prefabName);
-        currentCity = (GameObject)MonoBehaviour.Instantiate(prefab, this.transform.position, this.transform.rotation);
+        currentCity = MonoBehaviour.Instantiate(prefab, this.transform.position, this.transform.rotation);
 		yield return null;
 	}
 	

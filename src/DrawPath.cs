@@ -55,7 +55,7 @@ public class DrawPath : MonoBehaviour {
 					lastCount = this.transform.childCount;
 					path.Clear ();
 					for (int i = 0; i < this.transform.childCount; i++) {
-						path.Add (this.transform.FindChild (pathName + "" + (i + 1)));
+						path.Add (this.transform.FindChild (pathName + (i + 1)));
 					}
 				}
 		}

@@ -114,7 +114,7 @@ public class GameController : MonoBehaviour {
         GameObject prefab = Resources.Load<GameObject> (prefabPath);
 		
 		int index = (int) type;
-		GameObject truckObject = (GameObject)Instantiate (prefab, listOfTruckSpawnPoints [index].position, listOfTruckSpawnPoints [index].rotation);
+		GameObject truckObject = Instantiate (prefab, listOfTruckSpawnPoints [index].position, listOfTruckSpawnPoints [index].rotation);
 		truckObject.name = truckName;
 		selectedVehicle = truckObject;
 

@@ -114,9 +114,7 @@ public class InAppManager : MonoBehaviour
                 return true;
         }
 
-        bool valid = PlayerPrefs.GetInt(OWN + GetProductBundleId(productId)) == 1;
-
-        return valid;
+        return PlayerPrefs.GetInt(OWN + GetProductBundleId(productId)) == 1;
 	}
 
 	public static void SetAllProductAsOwned()

@@ -56,7 +56,7 @@ public class PanelSaveCustomPaint : MonoBehaviour
     void OnEnable()
     {
         transform.parent.BroadcastMessage("HideOptions");
-        cameraScreenShot.onTakePhoto += new CameraScreenShot.OnTakePhoto(OnTakePhoto);
+        cameraScreenShot.onTakePhoto += OnTakePhoto;
         InAppManager.Instance.onPurchaseFinished += OnPurchaseFinished;
         slotsUnlocked = InAppManager.OwnProduct(UnityInAppController.ProductList.unlockworkshopslots.ToString());
         if (slotsUnlocked)

@@ -147,8 +147,7 @@ public class TrafficSystemVehicle : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		if(other.tag == "NPC" || other.tag == "Player"){
 			// The collider sits on a child; the vehicle script is looked up on its parent.
-			TrafficSystemVehicle trafficSytemVehicle = other.transform.parent.GetComponent<TrafficSystemVehicle>();
-			crashingVehicle =  trafficSytemVehicle;
+			crashingVehicle = other.transform.parent.GetComponent<TrafficSystemVehicle>();
 		}
 	}
 }
