@@ -35,7 +35,7 @@ public class GameController : MonoBehaviour {
 
 	private void Start ()
     {
-            steeringWheel.SetActive(PlayerPrefs.GetInt("KEY_CONTROL_TYPE") == 1);
+            steeringWheel.SetActive(PlayerPrefs.GetInt("KEY_CONTROL_TYPE") == Constants.CONTROL_TYPE_STEERING_WHEEL);
             RCC_Settings.Instance.useSteeringWheelForSteering = steeringWheel.activeSelf;
             RCC_Settings.Instance.useAccelerometerForSteering = !steeringWheel.activeSelf;
 
@@ -157,7 +157,7 @@ public class GameController : MonoBehaviour {
 	public void OnButtonCloseJobListClicked()
     {
 
-		Time.timeScale = 1.2f;
+		Time.timeScale = Constants.DEFAULT_TIME_SCALE;
 		AudioListener.volume = 1;
 
 		panelJobList.SetActive (false);
@@ -168,7 +168,7 @@ public class GameController : MonoBehaviour {
 	public void OnButtonCloseResumeJobClicked()
     {
 
-		Time.timeScale = 1.2f;
+		Time.timeScale = Constants.DEFAULT_TIME_SCALE;
 		AudioListener.volume = 1;
 
 		panelJobList.SetActive (false);
@@ -197,7 +197,7 @@ public class GameController : MonoBehaviour {
 	public void OnButtonGetTheJobClicked()
     {
 		
-		Time.timeScale = 1.2f;
+		Time.timeScale = Constants.DEFAULT_TIME_SCALE;
 		AudioListener.volume = 1;
 		panelJobList.SetActive (false);
 		panelHud.SetActive (true);
@@ -265,7 +265,7 @@ public class GameController : MonoBehaviour {
 
 	public void OnButtonClosePanelOverSpeedTicket()
     {
-		Time.timeScale = 1.2f;
+		Time.timeScale = Constants.DEFAULT_TIME_SCALE;
 		AudioListener.volume = 1;
 
 		panelHud.SetActive (true);

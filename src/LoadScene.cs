@@ -16,7 +16,7 @@ public class LoadScene : MonoBehaviour
 	public static void		OpenScene(string sceneName)
 	{
 
-        Time.timeScale = 1.2f;
+        Time.timeScale = Constants.DEFAULT_TIME_SCALE;
         PlayerPrefs.SetString("NEXT_SCENE_NAME",sceneName);
         
 		GameObject go = new GameObject("Loader");

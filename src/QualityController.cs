@@ -46,11 +46,11 @@ public class QualityController : MonoBehaviour
         }
         SetTerrainPixelError();
 
-        bool shadowStatus = PlayerPrefs.GetInt(SHADOW_STATUS) == 1;
+        bool shadowStatus = PlayerPrefs.GetInt(SHADOW_STATUS) == SHADOW_ON;
         if (toggleShadow) toggleShadow.isOn = shadowStatus;
         OnToggleShadowClicked(shadowStatus);
 
-        bool vegetationStatus = PlayerPrefs.GetInt(VEGETATION_STATUS) == 0;
+        bool vegetationStatus = PlayerPrefs.GetInt(VEGETATION_STATUS) == VEGETATION_ON;
         if (toggleVegetation) toggleVegetation.isOn = vegetationStatus;
         OnToggleVegetationClicked(vegetationStatus);
 
@@ -149,7 +149,7 @@ public class QualityController : MonoBehaviour
             directionalLightShadow.gameObject.SetActive(value);
             directionalLightNoShadow.gameObject.SetActive(!value);
         }
-        PlayerPrefs.SetInt(SHADOW_STATUS, value ? 1 : 0);
+        PlayerPrefs.SetInt(SHADOW_STATUS, value ? SHADOW_ON : SHADOW_OFF);
     }
 
     public void OnToggleVegetationClicked(bool value)
@@ -158,7 +158,7 @@ public class QualityController : MonoBehaviour
         {
             terrain.drawTreesAndFoliage = value;
         }
-        PlayerPrefs.SetInt(VEGETATION_STATUS, value ?  0 : 1);
+        PlayerPrefs.SetInt(VEGETATION_STATUS, value ?  VEGETATION_ON : VEGETATION_OFF);
     }
 
     public void OnButtonSettingsClicked()
@@ -171,7 +171,7 @@ public class QualityController : MonoBehaviour
     public void OnButtonCloseSettingsClicked()
     {
         panelSettings.SetActive(false);
-        Time.timeScale = 1.2f;
+        Time.timeScale = Constants.DEFAULT_TIME_SCALE;
         AudioListener.volume = 1;
     }
 }

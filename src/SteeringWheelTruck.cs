@@ -31,7 +31,7 @@ public class SteeringWheelTruck : MonoBehaviour
 
         float steer = 0;
 
-        if (controlType == 0)
+        if (controlType == Constants.CONTROL_TYPE_ACCELEROMETER)
         {
             buffer.Add(CrossPlatformInputManager.GetAxisRaw("Horizontal"));
             if (buffer.Count > bufferSize)

@@ -14,9 +14,9 @@ public class UserProfile {
     public int availableCache;
     
     private UserProfile() {
-        this.listOfUnlockedTrucks = new VehicleType[5];
+        this.listOfUnlockedTrucks = new VehicleType[Constants.TOTAL_TRUCK_NUMBER];
 
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < Constants.TOTAL_TRUCK_NUMBER; i++) {
             this.listOfUnlockedTrucks[i] = VehicleType.none;
         }
 
@@ -31,7 +31,7 @@ public class UserProfile {
 
         if(!userProfile.userProfileInitialized) {
             userProfile.userProfileInitialized = true;
-            userProfile.availableCache = 6000;
+            userProfile.availableCache = Constants.INITIAL_AVAILABLE_CASH;
         }
 
         if (userProfile.lastSelectedVehicle == VehicleType.none) {
