@@ -111,8 +111,8 @@ public class PanelSaveCustomPaint : MonoBehaviour
 
         Texture2D tex = new Texture2D(1, 1);
         tex.LoadImage(photo);
-        Sprite imgTex = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
-        listOfButtonPreview[indexOfSlot].sprite = imgTex;
+        Sprite preview = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
+        listOfButtonPreview[indexOfSlot].sprite = preview;
         TruckCustomization truckCustomization = truckPaint.truckCustomizationList.listOfTruckCustomization[indexOfSlot];
         truckCustomization.previewImageB64 = Convert.ToBase64String(photo);
         truckCustomization.listOfColors[0] = truckPaint.listOfMaterials[0].color;

@@ -23,8 +23,8 @@ public class SaveToTxt : MonoBehaviour {
 	/// their parent has none.
 	/// </summary>
 	void SaveChildren(Transform currentTransform){
-		MeshFilter target = currentTransform.GetComponent<MeshFilter>();
-		if(target!=null){
+		MeshFilter meshFilter = currentTransform.GetComponent<MeshFilter>();
+		if(meshFilter!=null){
 			streamWriter.WriteLine(currentTransform.name);
 			streamWriter.WriteLine(currentTransform.localScale);
 			streamWriter.WriteLine(currentTransform.position);

@@ -17,7 +17,7 @@ public class TrafficSystemVehicle : MonoBehaviour {
 	WheelCollider[] listOfWheelColliders;
 	Rigidbody localRigidbody;
 	TraficLightController traficLightController;
-	bool waittingGreenLight = false;
+	bool waitingGreenLight = false;
 
 	/// <summary>
 	/// Needs children named "CenterOfMass" and "WheelsCollider", the latter holding one
@@ -48,32 +48,32 @@ public class TrafficSystemVehicle : MonoBehaviour {
 	void ChangeNextWaypoint(){
 		// 0, 1 and 2 choose next, left and right; a missing branch moves on to the following one,
 		// and 3 wraps to 0. At least one link must be set, or the loop never ends.
-		int randomSeed = UnityEngine.Random.Range(0,1000)%3;
+		int branch = UnityEngine.Random.Range(0,1000)%3;
 		bool waypointDone = false;
 		while(!waypointDone){
-			if(randomSeed==0 && nextWaypoint.next != null){
+			if(branch==0 && nextWaypoint.next != null){
 				nextWaypoint = nextWaypoint.next;
 				waypointDone = true;
-			}else if(randomSeed==0 && nextWaypoint.next == null){
-				randomSeed++;
+			}else if(branch==0 && nextWaypoint.next == null){
+				branch++;
 			}
 			
-			if(randomSeed == 1 && nextWaypoint.left != null){
+			if(branch == 1 && nextWaypoint.left != null){
 				nextWaypoint = nextWaypoint.left;
 				waypointDone = true;
-			}else if(randomSeed==1 && nextWaypoint.left == null){
-				randomSeed++;
+			}else if(branch==1 && nextWaypoint.left == null){
+				branch++;
 			}
 			
-			if(randomSeed == 2 && nextWaypoint.right != null){
+			if(branch == 2 && nextWaypoint.right != null){
 				nextWaypoint = nextWaypoint.right;
 				waypointDone = true;
-			}else if(randomSeed==2 && nextWaypoint.right == null){
-				randomSeed++;
+			}else if(branch==2 && nextWaypoint.right == null){
+				branch++;
 			}
 			
-			if(randomSeed == 3){
-				randomSeed = 0;
+			if(branch == 3){
+				branch = 0;
 			}
 		}
 	}
