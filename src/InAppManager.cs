@@ -114,7 +114,9 @@ public class InAppManager : MonoBehaviour
                 return true;
         }
 
-        return PlayerPrefs.GetInt(OWN + GetProductBundleId(productId)) == 1;
+        bool valid = PlayerPrefs.GetInt(OWN + GetProductBundleId(productId)) == 1;
+
+        return valid;
 	}
 
 	public static void SetAllProductAsOwned()

@@ -31,7 +31,7 @@ public class UserProfile {
 
         if(!userProfile.userProfileInitialized) {
             userProfile.userProfileInitialized = true;
-            userProfile.availableCache = Constants.INITIAL_AVAILABLE_CASH;
+            userProfile.availableCache = 6000;
         }
 
         if (userProfile.lastSelectedVehicle == VehicleType.none) {
