@@ -25,8 +25,6 @@ public class MessageDialogCreator : MonoBehaviour
         panel.buttonClose.SetActive(false);
         panel.buttonOk.SetActive(false);
 
-		if (openDialogs++ == 0)
-			originalTimeScale = Time.timeScale;
 		Time.timeScale = 0;
     }
 
@@ -48,8 +46,6 @@ public class MessageDialogCreator : MonoBehaviour
         panel.buttonConfirmationTrue.SetActive(false);
         panel.buttonConfirmationFalse.SetActive(false);
 
-		if (openDialogs++ == 0)
-			originalTimeScale = Time.timeScale;
 		Time.timeScale = 0;
     }
 
@@ -68,13 +64,13 @@ public class MessageDialogCreator : MonoBehaviour
         panel.buttonConfirmationTrue.SetActive(false);
         panel.buttonConfirmationFalse.SetActive(false);
 
-		if (openDialogs++ == 0)
-			originalTimeScale = Time.timeScale;
 		Time.timeScale = 0;
     }
 
     static MessageDialog CreateMessageDialog()
     {
+        if (openDialogs++ == 0)
+            originalTimeScale = Time.timeScale;
 
         GameObject panel = (GameObject)Instantiate(Resources.Load("MessageDialog/CanvasMessageDialog"));
         return panel.GetComponent<MessageDialog>();
