@@ -45,7 +45,8 @@ public class RealtimeCubemap : MonoBehaviour {
 			interval = 0;
 			if (oneFacePerFrame) {
 				// Cycles faces 0 to 5 in turn, one per render; a full refresh takes six renders.
-				int faceToRender = nextFace++ % 6;
+				int faceToRender = nextFace;
+				nextFace = (nextFace + 1) % 6;
 				int faceMask = 1 << faceToRender;
 				UpdateCubemap(faceMask);
 			} else {
